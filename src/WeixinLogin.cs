@@ -128,7 +128,7 @@ public class WeixinLogin : MonoBehaviour {
 
                 isSameName = false;
                 message = string.Empty;
-                int n = InforPHP.ScreenShotNumber++;
+                int n = ScreenShotNumber++;
                 bool ret = IsEmail(m_text[3].text);
                 if(m_text[0].text.Length <= 0 || m_text[1].text.Length <= 0 || m_text[3].text.Length <= 0) {
                     message += "用户名，密码，邮箱,不能为空";
@@ -178,7 +178,7 @@ public class WeixinLogin : MonoBehaviour {
                 else {
                     isSameName = false;
                     message = string.Empty;
-                    int n = InforPHP.ScreenShotNumber++;
+                    int n = ScreenShotNumber++;
                     bool ret = IsEmail(m_text[3].text);
                     if(m_text[0].text.Length <= 0 || m_text[1].text.Length <= 0 || m_text[3].text.Length <= 0) {
                         message += "用户名，密码，邮箱,不能为空";
@@ -231,7 +231,7 @@ public class WeixinLogin : MonoBehaviour {
         if(!isSameName) {
             Debug.Log("getuserinforvalue!!!!!!");
             message = string.Empty;
-            int n = InforPHP.ScreenShotNumber++;
+            int n = ScreenShotNumber++;
             if(m_text[0].text.Length <= 0 || m_text[1].text.Length <= 0 || m_text[3].text.Length <= 0) {
                 message += "用户名，密码，邮箱,不能为空";
                 return false;
