@@ -309,6 +309,7 @@ public class GameManageLocal : MonoBehaviour {
     {
         string[] lpt = name.Split('-');
         m_TrackState[num].name =lpt[0]+"55";
+        m_TrackState[num].loadedPath = DownloadManager.instance.GetArcardDownloadPathByName(m_TrackState[num].name);
     }
 
     public void SetStateOfEvent(int num, bool bfind)
