@@ -8,9 +8,11 @@ public class SceneLoading : MonoBehaviour {
 
     AsyncOperation ao;
     public UILabel m_lable;
+    public string LoadingName;
 
     float prog;
     void Start () {
+        StartCoroutine(StartLoading(LoadingName));
 	}
 	
 	// Update is called once per frame
