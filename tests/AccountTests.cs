@@ -64,8 +64,16 @@ public class AccountTests : ServerTest
     {
         string name = Unique("kid");
         AddUser(Unique("id"), name, "secret1");
+        CheckLogin gate = Make<CheckLogin>(c =>
+        {
+            c.unLockObject = Obj("unlocked", false);
+            c.m_login = Obj("login panel", false);
+        });
         WeixinLogin w = Login();
         Engine.Step();
+        Send(gate, "OnClick");
+        Assert.True(gate.m_login.activeSelf);
+        Assert.False(gate.unLockObject.activeSelf);
         w.m_username.text = name;
         w.m_password.text = "wrong";
         w.CheakLoginInformation();
@@ -78,6 +86,18 @@ public class AccountTests : ServerTest
         w.CheakLoginInformation();
         Assert.True(Engine.StepUntil(() => PlayerPrefs.GetInt("lock") == 1, 10));
         Assert.False(w.loginObject.activeSelf);
+        Engine.Step();
+        Send(gate, "OnClick");
+        Assert.True(gate.unLockObject.activeSelf);
+        Assert.False(gate.m_login.activeSelf);
+        SettingUI settingPage = Make<SettingUI>(c =>
+        {
+            c.showtextTrue = c.showtextFalse = c.setchineseTrue = c.setenglishTrue = Obj();
+            c.audiobgTrue = c.audiobgFalse = c.audioallTrue = c.audioallFalse = Obj();
+            c.unLockPlane = Obj("unlock plane", false);
+        });
+        Engine.Step();
+        Assert.True(settingPage.unLockPlane.activeSelf);
 
         login l = Make<login>(c =>
         {
@@ -98,21 +118,6 @@ public class AccountTests : ServerTest
         Assert.False(l.m_warningObj.activeSelf);
         Assert.Contains("succed", Engine.log);
 
-        CheckLogin gate = Make<CheckLogin>(c =>
-        {
-            c.unLockObject = Obj("unlocked", false);
-            c.m_login = Obj("login panel", false);
-        });
-        PlayerPrefs.SetInt("lock", 0);
-        Engine.Step();
-        Send(gate, "OnClick");
-        Assert.True(gate.m_login.activeSelf);
-        Assert.False(gate.unLockObject.activeSelf);
-        PlayerPrefs.SetInt("lock", 1);
-        Engine.Step();
-        Send(gate, "OnClick");
-        Assert.True(gate.unLockObject.activeSelf);
-        Assert.False(gate.m_login.activeSelf);
     }
 
     [Fact]

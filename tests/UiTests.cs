@@ -8,17 +8,16 @@ public class UiTests : EngineTest
     [Fact]
     public void J14_settings_store_text_language_and_sound_and_the_audio_parts_follow_them()
     {
-        PlayerPrefs.SetInt("lock", 1);
         SettingUI ui = Make<SettingUI>(s =>
         {
             s.showtextTrue = Obj(); s.showtextFalse = Obj(); s.setchineseTrue = Obj(); s.setenglishTrue = Obj();
             s.audiobgTrue = Obj(); s.audiobgFalse = Obj(); s.audioallTrue = Obj(); s.audioallFalse = Obj();
-            s.unLockPlane = Obj("unlock", false);
+            s.unLockPlane = Obj("unlock");
         });
         AudioSource bg = Obj("bg").AddComponent<AudioSource>();
         Make<BgAudioManage>(b => b.m_bgAudio = bg);
         Engine.Step();
-        Assert.True(ui.unLockPlane.activeSelf);
+        Assert.False(ui.unLockPlane.activeSelf); // locked until a sign-in
         Assert.True(ui.setchineseTrue.activeSelf && !ui.setenglishTrue.activeSelf);
         ui.SetEnglish();
         Assert.Equal(2, PlayerPrefs.GetInt("TextState"));
