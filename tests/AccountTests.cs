@@ -144,15 +144,11 @@ public class AccountTests : ServerTest
     Demo SignIn(WeixinLogin w)
     {
         Make<shareShouquan>();
-        return Make<Demo>(d =>
-        {
-            d.gameObject.AddComponent<ShareSDK>();
-            d.failedObj = Obj("failed", false);
-            d.error = Label();
-            d.m_progress = w.m_progress;
-            d.m_weixinlogin = w;
-            d.m_login = Obj("login");
-        });
+        Demo demo = Sharing();
+        demo.m_progress = w.m_progress;
+        demo.m_weixinlogin = w;
+        demo.m_login = Obj("login");
+        return demo;
     }
 
     static string UploadAvatar()

@@ -8,16 +8,6 @@ using Xunit;
 
 public class PhotoTests : ServerTest
 {
-    static Demo Sharing()
-    {
-        return Make<Demo>(d =>
-        {
-            d.gameObject.AddComponent<ShareSDK>();
-            d.failedObj = Obj("failed", false);
-            d.error = Label();
-        });
-    }
-
     static Camera BlurCamera()
     {
         GameObject go = Obj("Camera");

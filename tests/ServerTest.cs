@@ -38,6 +38,17 @@ public abstract class ServerTest : EngineTest
         return label;
     }
 
+    /// <summary>Demo with its ShareSDK and failure message, as the share and sign-in scenes hold it.</summary>
+    protected static Demo Sharing()
+    {
+        return Make<Demo>(d =>
+        {
+            d.gameObject.AddComponent<cn.sharesdk.unity3d.ShareSDK>();
+            d.failedObj = Obj("failed", false);
+            d.error = Label();
+        });
+    }
+
     /// <summary>The account panel as the login scenes hold it.</summary>
     protected static WeixinLogin Login(ModelViewManage manage = null)
     {

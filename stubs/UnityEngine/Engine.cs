@@ -276,7 +276,7 @@ namespace UnityEngine
             }
         }
 
-        internal static GameObject Clone(GameObject original, Transform parent)
+        internal static GameObject Clone(GameObject original)
         {
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
             GameObject copy = CloneTree(original, map);
@@ -284,7 +284,6 @@ namespace UnityEngine
                 CopyFields(pair.Key, pair.Value, map);
             copy.name = original.name + "(Clone)";
             copy.selfActive = original.selfActive;
-            if (parent != null) copy.transform.parent = parent;
             AwakeTree(copy);
             return copy;
         }

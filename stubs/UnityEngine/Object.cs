@@ -62,22 +62,17 @@ namespace UnityEngine
             if (!IsNull(o)) Engine.pendingDestroy.Add(o);
         }
 
+        /// <summary>The app instantiates GameObjects only.</summary>
         public static Object Instantiate(Object original)
         {
-            if (original is GameObject go) return Engine.Clone(go, null);
-            if (original is Component c) return Engine.Clone(c.gameObject, null).GetComponent(c.GetType());
-            return original;
+            return Engine.Clone((GameObject)original);
         }
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
-            Object copy = Instantiate(original);
-            Transform t = copy is GameObject go ? go.transform : (copy as Component)?.transform;
-            if (t != null)
-            {
-                t.position = position;
-                t.rotation = rotation;
-            }
+            GameObject copy = Engine.Clone((GameObject)original);
+            copy.transform.position = position;
+            copy.transform.rotation = rotation;
             return copy;
         }
 
@@ -267,7 +262,7 @@ namespace UnityEngine
         }
     }
 
-    public sealed class Transform : Component, IEnumerable
+    public sealed class Transform : Component
     {
         Transform parentTransform;
         internal readonly List<Transform> children = new List<Transform>();
@@ -322,11 +317,6 @@ namespace UnityEngine
         public Vector3 InverseTransformPoint(Vector3 point)
         {
             return Quaternion.Inverse(rotation) * (point - position);
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return children.ToList().GetEnumerator();
         }
     }
 

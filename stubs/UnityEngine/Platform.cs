@@ -261,10 +261,8 @@ namespace UnityEngine
     public static class SystemInfo
     {
         /// <summary>Stable for this machine: a hash of its name.</summary>
-        public static string deviceUniqueIdentifier
-        {
-            get { return Convert.ToHexString(SHA1.HashData(Encoding.UTF8.GetBytes(Environment.MachineName))).ToLowerInvariant(); }
-        }
+        public static readonly string deviceUniqueIdentifier =
+            Convert.ToHexString(SHA1.HashData(Encoding.UTF8.GetBytes(Environment.MachineName))).ToLowerInvariant();
     }
 
     public static class Random
