@@ -7,6 +7,7 @@ public class languageAudioPlay : MonoBehaviour
 	public Sprite[] m_othersprite;
 	public Image m_replayimage;
 	public Image m_otherimage;
+	private bool m_currentenglish;
 	// Use this for initialization
 	void Start () {
 		if(m_replayimage!=null)
@@ -25,6 +26,7 @@ public class languageAudioPlay : MonoBehaviour
 
 	public void UpdateUI(bool currentenglish)
 	{
+		m_currentenglish = currentenglish;
 		if(m_replayimage!=null)
 		{
 			m_replayimage.enabled = true;
@@ -62,7 +64,7 @@ public class languageAudioPlay : MonoBehaviour
 		int num = Modelmanage.Instance.GetCurrentShowNum();
 		if (breplay) {
 			Debug.Log("breplay");
-			if(num > 99 && num < 1000)
+			if(m_currentenglish && num < 1000)
 			{
 				Modelmanage.Instance.PlayChineseOrEnglish(true);
 			}else{
@@ -70,7 +72,7 @@ public class languageAudioPlay : MonoBehaviour
 			}
 		} else {
 			Debug.Log("other"+num);
-			if(num > 99 && num < 1000)
+			if(m_currentenglish && num < 1000)
 			{
 				Modelmanage.Instance.PlayChineseOrEnglish(false);
 			}

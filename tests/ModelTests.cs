@@ -142,8 +142,16 @@ public class ModelTests : EngineTest
         Assert.True(scene.narration.isPlaying);
         scene.language.PlayAudio(true);
         Assert.Equal("FruitA55_audio", scene.narration.clip.name);
-        scene.language.UpdateUI(true);
+
+        settings.instance.SetSettingLanguageState(0); // English narration
+        scene.manage.next();
+        Assert.True(scene.WaitForNarration());
+        Assert.Equal("FruitB55_audio_en", scene.narration.clip.name);
         Assert.Equal("replay_en", scene.language.m_replayimage.sprite.name);
         Assert.Equal("other_cn", scene.language.m_otherimage.sprite.name);
+        scene.language.PlayAudio(false);
+        Assert.Equal("FruitB55_audio", scene.narration.clip.name);
+        scene.language.PlayAudio(true);
+        Assert.Equal("FruitB55_audio_en", scene.narration.clip.name);
     }
 }
