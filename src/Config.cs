@@ -109,7 +109,7 @@ public class Config
 		}
 		
 		if(File.Exists(path)){			
-			FileStream 	fs 	= File.OpenWrite(path);  
+			FileStream 	fs 	= File.Open(path, FileMode.Truncate, FileAccess.Write);  
 			StreamWriter sw = new StreamWriter(fs);
 			
 			sw.Write(context);

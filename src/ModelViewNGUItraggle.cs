@@ -96,7 +96,7 @@ public class ModelViewNGUItraggle : MonoBehaviour
 		{
 			m_sprite[cur].alpha = 0.5f;
 			m_sprite[4].alpha = 1;
-
+			GetUINum(4, false);
 
 			cur = 4;
 			return;

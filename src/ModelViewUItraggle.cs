@@ -23,9 +23,9 @@ public class ModelViewUItraggle : MonoBehaviour {
     {
 	    
 	}
-    public void Reset(int current,bool isunlocked)
+    public void Reset(int num,bool isunlocked)
     {
-        current=GetUINum(current, isunlocked);
+        int current=GetUINum(num, isunlocked);
         for (int i = 0; i < m_image.Length; i++)
         {
             m_image[i].enabled = false;
@@ -55,7 +55,7 @@ public class ModelViewUItraggle : MonoBehaviour {
                 m_unlockedimage[i].fillOrigin = 0; m_unlockedimage[i].fillAmount = 0.0f;
             }
             m_unlockedimage[current].color = m_high;
-            m_unlockedimage[current].fillOrigin = 1;m_unlockedimage[current].fillAmount = 0.5f;
+            m_unlockedimage[current].fillOrigin = num % 20 / 2 >= Yushuchu2/2 ? 0 : 1;m_unlockedimage[current].fillAmount = 0.5f;
         }
         cur = current;
         m_unlocked = isunlocked;

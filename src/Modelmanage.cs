@@ -126,7 +126,7 @@ public class Modelmanage : MonoBehaviour
             audio1= bundle.LoadAssetAsync(ao.name + "_audio", typeof(AudioClip)).asset;
             AudioClip m_clip = audio as AudioClip;
             AudioClip m_clip1 = audio1 as AudioClip;
-            if (m_clip.loadState == AudioDataLoadState.Loaded
+            if (m_clip != null && m_clip1 != null && m_clip.loadState == AudioDataLoadState.Loaded
                 && m_clip1.loadState == AudioDataLoadState.Loaded)
             {
                 Debug.Log(ao.toaudioNum+" :ReadyToPlay");
@@ -234,19 +234,18 @@ public class Modelmanage : MonoBehaviour
                         Object audio = null;
 
                         Object audio2 = null;
-                        // Naming rule: "_audio_en" is English and "_audio" is Chinese. The clips
-                        // are stored only when both are found.
+                        // Naming rule: "_audio_en" is English and "_audio" is Chinese. A missing
+                        // clip is stored as null, so no clip of the previous model stays.
                         audio = bundle.LoadAssetAsync(so.name + "_audio_en", typeof(AudioClip)).asset;
                         if (audio != null)
                             Debug.Log(audio.name+ "audio is English");
                         audio2 = bundle.LoadAssetAsync(so.name + "_audio", typeof(AudioClip)).asset;
                         if (audio2 != null)
                             Debug.Log(audio2.name + "audio is Chinese");
+                        m_audioclipOfModel[0] = audio as AudioClip;
+                        m_audioclipOfModel[1] = audio2 as AudioClip;
                         if(audio!=null&&audio2!=null)
                         {
-                            m_audioclipOfModel[0] = audio as AudioClip;
-                            m_audioclipOfModel[1] = audio2 as AudioClip;
-
                             if(m_audioclipOfModel[0].loadState==AudioDataLoadState.Loaded
                                 &&m_audioclipOfModel[1].loadState==AudioDataLoadState.Loaded
                                 &&m_audio!=null)
@@ -267,7 +266,7 @@ public class Modelmanage : MonoBehaviour
                     {
                         // Both values are frame durations. With t1 = 0.016, t2 = 0.020 and
                         // so.ctime = 1, tmptime = 1 - 0.004 = 0.996 s; otherwise it stays 0.
-                        tmptime = 1 - (t2 - t1);
+                        tmptime = so.ctime - (t2 - t1);
                     }
 
                     if (obj0.GetType() == typeof(GameObject))
@@ -358,12 +357,16 @@ public class Modelmanage : MonoBehaviour
                     {
                         
                         currentshowNum = 1000;
+                        m_bbundle = false;
+                        bundle.Unload(true);
                     }
                 }
                 else
                 {
                    
                     currentshowNum = 1000;
+                    m_bbundle = false;
+                    bundle.Unload(true);
                 }
 
             }

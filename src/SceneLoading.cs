@@ -45,7 +45,7 @@ public class SceneLoading : MonoBehaviour {
 
                 prog = displayProgress;
 
-                progress.value = displayProgress;
+                progress.value = displayProgress / 100f;
                 yield return new WaitForEndOfFrame();
             }
             yield return null;
@@ -58,7 +58,7 @@ public class SceneLoading : MonoBehaviour {
         {
             ++displayProgress;
             prog = displayProgress;
-            progress.value = displayProgress;
+            progress.value = displayProgress / 100f;
             yield return new WaitForEndOfFrame();
         }
         op.allowSceneActivation = true;

@@ -137,7 +137,7 @@ public class ShotCameraNGUI : MonoBehaviour {
 				//其他格式的路径(开发者模式开放)
 				string Path = "D:/"+screenshotFilename;
 				if(Application.platform == RuntimePlatform.OSXEditor){
-					Path = Application.dataPath+screenshotFilename;
+					Path = Application.dataPath+"/"+screenshotFilename;
 				}
 				ShowShotImageNGUI(Path);
 		}
@@ -264,6 +264,7 @@ public class ShotCameraNGUI : MonoBehaviour {
 			m_slider.value = displayProgress/100f;
 			yield return new WaitForEndOfFrame();
 		}
+		yield return www;
 		slider.SetActive(false);
 		image.SetActive(true);
 		m_sharepanel.SetActive(false);

@@ -13,9 +13,10 @@ public class ShowPhotoframe : MonoBehaviour {
     private bool bgetsprite = false;
     // Use this for initialization
     void Start () {
-        // The Image must be on this same GameObject. Otherwise m_image is null and both setters
-        // throw.
+        // The Image must be on this same GameObject. Otherwise m_image is null and Start and both
+        // setters throw. Its sprite is kept for GetBackSprite.
         m_image =gameObject.GetComponent<Image>();
+        m_sprite = m_image.sprite;
     }
 	
 	// Update is called once per frame

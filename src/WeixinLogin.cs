@@ -98,6 +98,7 @@ public class WeixinLogin : MonoBehaviour {
                 if(dict.Count > 0) {
                     isSameName = true;
                     message = "该用户名已经存在!";
+                    m_warningtext.text = message;
                     CloseWainig(true);
                 }
                 else {
@@ -226,8 +227,6 @@ public class WeixinLogin : MonoBehaviour {
     /// <returns></returns>
     bool GetUserInforValue() {
 
-        // 获取服务器上用户的信息
-        StartCoroutine(IsSameUsername(m_text[0].text));
         if(!isSameName) {
             Debug.Log("getuserinforvalue!!!!!!");
             message = string.Empty;
@@ -278,11 +277,16 @@ public class WeixinLogin : MonoBehaviour {
     /// 上传注册信息
     /// </summary>
     public void InsertUserInfor() {
+        StartCoroutine(InsertUserInforAfterNameCheck());
+    }
+    IEnumerator InsertUserInforAfterNameCheck() {
+        // 获取服务器上用户的信息
+        yield return StartCoroutine(IsSameUsername(m_text[0].text));
         //获得用户的合法信息是
         if(!CheckValue()) {
             m_warningtext.text = message;
             CloseWainig(true);
-            return;
+            yield break;
         }
         StartCoroutine(UploadScore());
     }
@@ -371,6 +375,7 @@ public class WeixinLogin : MonoBehaviour {
         yield return www;
         if(www.error != null) {
             Debug.LogError(www.error);
+            m_progress.SetActive(false);
         }
         else {
             string str = www.text;
@@ -435,7 +440,6 @@ public class WeixinLogin : MonoBehaviour {
             string str = www.text;
             Debug.Log(www.text);
             Dictionary<string, object> dict = MiniJSON2.Json.Deserialize(www.text) as Dictionary<string, object>;
-            string pwd = "PASSWORD&%NONE";
             if(dict == null) {
                 Debug.Log("failed");
                 m_progress.SetActive(false);
@@ -443,13 +447,7 @@ public class WeixinLogin : MonoBehaviour {
                 CloseWainig(true);
             }
             else {
-                foreach(object v in dict.Values) {
-                    UserData user = new UserData();
-                    MiniJSON2.Json.ToObject(user, v);
-                    pwd = user.password;
-                    break;
-                }
-                if(password == pwd) {
+                if(dict.Count > 0) {
                     Debug.Log("succed");
                     loginObject.SetActive(false);
                     if(m_modelviewmange != null) {
@@ -483,6 +481,13 @@ public class WeixinLogin : MonoBehaviour {
             Debug.Log(www.text);
             Dictionary<string, object> dict = MiniJSON2.Json.Deserialize(www.text) as Dictionary<string, object>;
             int index = 0;
+            if(dict == null) {
+                Debug.Log("failed");
+                yield break;
+            }
+            if(dict.Count > m_hiscores.Length) {
+                m_hiscores = new string[dict.Count];
+            }
             foreach(object v in dict.Values) {
                 UserData user = new UserData();
                 MiniJSON2.Json.ToObject(user, v);
@@ -523,6 +528,10 @@ public class WeixinLogin : MonoBehaviour {
         PlayerPrefs.SetString("headingName", shareShouquan.GetUserData().nickname);
         www = new WWW(url);
         yield return www;
+        if(www.error != null) {
+            Debug.Log(www.error);
+            yield break;
+        }
         newTexture = www.texture;
 
         byte[] pngData = newTexture.EncodeToPNG();

@@ -40,15 +40,7 @@ public class login : MonoBehaviour {
             Debug.Log(www.text);
             Dictionary<string, object> dict = MiniJSON2.Json.Deserialize(www.text) as Dictionary<string, object>;
             int index = 0;
-            string pwd = "PASSWORD&%NONE";
-            foreach(object v in dict.Values) {
-                UserData user = new UserData();
-                MiniJSON2.Json.ToObject(user, v);
-                pwd = user.password;
-
-                break;
-            }
-            if(password == pwd) {
+            if(dict != null && dict.Count > 0) {
                 Debug.Log("succed");
             }
             else {

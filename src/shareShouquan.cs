@@ -34,6 +34,7 @@ public class shareShouquan : MonoBehaviour {
         m_data.sex=data.sex;
         m_data.city=data.city;
         m_data.country=data.country;
+        m_data.openid=data.openid;
     }
 
     public static WeiXinUserData GetUserData()

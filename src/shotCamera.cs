@@ -83,7 +83,7 @@ public class shotCamera : MonoBehaviour {
 			string Path = "D:/"+screenshotFilename;
 			if(Application.platform == RuntimePlatform.OSXEditor)
 			{
-				Path = Application.dataPath+screenshotFilename;
+				Path = Application.dataPath+"/"+screenshotFilename;
 			}
 			ShowShotImageNGUI(Path);		
 		}

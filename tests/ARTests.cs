@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -74,6 +75,12 @@ public class ARTests : EngineTest
         Modelmanage.Instance.LoadAudios(3, 7, 3);
         Engine.Step(2);
         Assert.Equal(3, Engine.log.Count(l => l.EndsWith(":ReadyToPlay")));
+        File.WriteAllText(Path.Combine(dataDir, "mute.assetbundle"), "AnimalB55\nAnimalB55_audio\n");
+        ((TrackState[])Field(game, "m_TrackState"))[7].loadedPath = "file://" + dataDir + "/mute.assetbundle";
+        Modelmanage.Instance.LoadAudios(3, 7, 3);
+        Engine.Step(2);
+        Assert.Equal(5, Engine.log.Count(l => l.EndsWith(":ReadyToPlay")));
+        Assert.DoesNotContain(Engine.log, l => l.StartsWith("Exception"));
 
         // A restart keeps the lit icons.
         Engine.Reset();

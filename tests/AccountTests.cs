@@ -31,6 +31,7 @@ public class AccountTests : ServerTest
         string name = Unique("new");
         Fill(w, name, "pw2", "");
         w.InsertUserInfor();
+        Engine.Step(2);
         Assert.Equal("用户名，密码，邮箱,不能为空", w.m_warningtext.text);
         w.CloseWainig(false);
         Assert.False(w.m_warningObj.activeSelf);
@@ -52,8 +53,13 @@ public class AccountTests : ServerTest
         Assert.True(w.m_print.activeSelf);
         Assert.Contains(name, new WWW(Config.LOGINPATH + "DownloadScores.php").text);
 
-        // InsertUserInfor stores a registration too.
+        // InsertUserInfor refuses a taken name and stores a new one.
         PlayerPrefs.DeleteKey("lock");
+        Fill(w, taken, "pw3", "third@example.cn");
+        w.InsertUserInfor();
+        Engine.Step(3);
+        Assert.Equal("该用户名已经存在!", w.m_warningtext.text);
+        Assert.NotEqual(1, PlayerPrefs.GetInt("lock"));
         Fill(w, Unique("third"), "pw3", "third@example.cn");
         w.InsertUserInfor();
         Assert.True(Engine.StepUntil(() => PlayerPrefs.GetInt("lock") == 1, 10));
@@ -117,20 +123,21 @@ public class AccountTests : ServerTest
         Engine.Step(2);
         Assert.False(l.m_warningObj.activeSelf);
         Assert.Contains("succed", Engine.log);
+        Assert.DoesNotContain(Engine.log, line => line.Contains("secret1")); // no reply carries the password
 
     }
 
     [Fact]
     public void J20_scores_come_from_the_server_and_a_saved_avatar_shows_at_start()
     {
-        string name = Unique("score");
-        AddUser(Unique("id"), name, "pw");
+        string[] names = new string[21];
+        for (int i = 0; i < names.Length; i++) AddUser(Unique("id"), names[i] = Unique("score"), "pw");
         WeixinLogin w = Login();
         Engine.Step();
         Assert.Equal("default head", w.m_tex.mainTexture.name);
         w.UpdateValueFromMySQL();
         Engine.Step(2);
-        Assert.Contains(name + ":7", (string[])Field(w, "m_hiscores"));
+        Assert.All(names, name => Assert.Contains(name + ":7", (string[])Field(w, "m_hiscores")));
 
         File.WriteAllBytes(Path.Combine(dataDir, "heading.jpg"), new Texture2D(3, 5).EncodeToPNG());
         PlayerPrefs.SetString("headingName", "Mia");

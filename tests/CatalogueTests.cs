@@ -95,6 +95,8 @@ public class CatalogueTests : EngineTest
         Assert.Equal(new[] { "one", "two" }, Config.ReadLocalCfgLines(path));
         Config.WriteLocalCfg(path, "new", true);
         Assert.Equal("new", Config.ReadLocalCfg(path));
+        Config.WriteLocalCfg(path, "n");
+        Assert.Equal("n", Config.ReadLocalCfg(path));
         Assert.EndsWith("/StreamingAssets/JsonBuilding.txt", Config.LOCAL_CFG_PATH);
     }
 }

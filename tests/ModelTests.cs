@@ -58,6 +58,15 @@ public class ModelTests : EngineTest
         Engine.Step(5);
         Assert.Equal(1000, models.GetCurrentShowNum());
         Assert.Null(GameObject.FindWithTag("animation"));
+        Assert.False(models.GetInitedBunddle());
+
+        // A model without narration plays none, not the previous model's.
+        Engine.Step(110);
+        models.LoadModel(Card(7, "Other55", true, "file://" + dataDir + "/other.assetbundle"));
+        Assert.True(Engine.StepUntil(() => models.GetInitedModel(), 100));
+        Engine.Step(30);
+        models.PlayChineseOrEnglish(true);
+        Assert.False(audio.isPlaying);
     }
 
     [Fact]
@@ -127,6 +136,8 @@ public class ModelTests : EngineTest
         Assert.Equal(0f, t.m_unlockedimage[0].fillAmount);
         Assert.Equal(high, t.m_unlockedimage[3].color);
         Assert.Equal(0, t.m_unlockedimage[3].fillOrigin); // second half of the category
+        t.Reset(12, true);
+        Assert.Equal(0, t.m_unlockedimage[2].fillOrigin);
     }
 
     [Fact]

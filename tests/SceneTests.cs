@@ -76,7 +76,7 @@ public class SceneTests : ServerTest
 
         UIProgressBar progress = Obj("progress").AddComponent<UIProgressBar>();
         Make<SceneLoading>(s => { s.progress = progress; s.LoadingName = "ModelView"; });
-        Engine.StepUntil(() => progress.value >= 100f, 300);
+        Engine.StepUntil(() => progress.value >= 1f, 300);
         Assert.Equal("ARScene", Application.loadedLevelName);
         Engine.Step(3);
         Assert.Equal("ModelView", Application.loadedLevelName);

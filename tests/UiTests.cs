@@ -118,7 +118,7 @@ public class UiTests : EngineTest
     [Fact]
     public void J25_photo_frame_pages_wrap_and_the_chosen_frame_shows_on_the_photo()
     {
-        ShowPhotoframe show = Make<ShowPhotoframe>(s => s.gameObject.AddComponent<Image>());
+        ShowPhotoframe show = Make<ShowPhotoframe>(s => s.gameObject.AddComponent<Image>().sprite = new Sprite { name = "own" });
         Photoframe frames = Make<Photoframe>(f =>
         {
             f.m_sprites = new[] { new Sprite { name = "f0" }, new Sprite { name = "f1" } };
@@ -140,7 +140,7 @@ public class UiTests : EngineTest
         Assert.False(frames.m_PhotoFrameObj.activeSelf);
         Assert.Equal("f1", show.GetComponent<Image>().sprite.name);
         show.GetBackSprite();
-        Assert.Null(show.GetComponent<Image>().sprite);
+        Assert.Equal("own", show.GetComponent<Image>().sprite.name);
 
         PhotoUI album = Make<PhotoUI>(p => { p.no_photoUi = new[] { Obj(), null }; p.photoUi = new[] { Obj("album", false) }; });
         album.ApperPhotoUI();

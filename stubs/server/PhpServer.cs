@@ -1,5 +1,6 @@
 // Stand-in for the app's PHP/MySQL server (not available here): a small HTTP server on
 // 127.0.0.1 answering the routes the app calls. Users and photos are kept in memory while it runs.
+// It checks a given password itself; no answer carries a stored password.
 //   CheckLogin.php      POST username [, password]   -> matching users keyed by id ({} if none)
 //   DownloadScore.php   POST weixinid | name, password -> matching users keyed by id
 //   DownloadScores.php  all users keyed by id
@@ -103,7 +104,8 @@ public static class PhpServer
     static Task Answer(HttpContext context, IEnumerable<Dictionary<string, string>> matches)
     {
         context.Response.ContentType = "application/json; charset=utf-8";
-        return context.Response.WriteAsJsonAsync(matches.ToDictionary(u => u["id"], u => u));
+        return context.Response.WriteAsJsonAsync(matches.ToDictionary(u => u["id"],
+            u => u.Where(f => f.Key != "password").ToDictionary(f => f.Key, f => f.Value)));
     }
 
     public static int Main(string[] args)
