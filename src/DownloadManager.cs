@@ -296,13 +296,10 @@ public class DownloadManager : MonoBehaviour
 
 	public long GetBytesOfLocalFile (DownloadFileVo downloadVo)
 	{
-		FileStream fs = null;
-		long info = 0;
-		fs = File.OpenRead (downloadVo.localUrl);
-		info = fs.Length;
+		FileStream fs = File.OpenRead (downloadVo.localUrl);
+		long info = fs.Length;
 		fs.Close ();
 		fs.Dispose ();
-		fs = null;
 		
 		return info;
 	}

@@ -272,16 +272,14 @@ public class GameManageLocal : MonoBehaviour {
     }
     public bool IsFindAnyTrrian()
     {
-        bool b_find = false;
         for (int i = 0; i < 100; i++)
         {
             if (m_TrackState[i].state == true)
             {
-                b_find = true;
-                return b_find;
+                return true;
             }
         }
-        return b_find;
+        return false;
     }
     public void AddTrackeStateObject(TrackState tracke)
     {

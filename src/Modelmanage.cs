@@ -100,9 +100,7 @@ public class Modelmanage : MonoBehaviour
     /// </summary>
     IEnumerator LoadResrouceOfAudio(AudioObject ao)
     {
-        string path = string.Empty;
-       
-        path = ao.localpath;
+        string path = ao.localpath;
         Debug.Log(path);
 
         WWW www = new WWW(path);
@@ -118,12 +116,8 @@ public class Modelmanage : MonoBehaviour
         {
             
             AssetBundle bundle = www.assetBundle;
-            Object audio=null;
-
-            Object audio1=null;
-            
-            audio= bundle.LoadAssetAsync(ao.name + "_audio_en", typeof(AudioClip)).asset;
-            audio1= bundle.LoadAssetAsync(ao.name + "_audio", typeof(AudioClip)).asset;
+            Object audio = bundle.LoadAssetAsync(ao.name + "_audio_en", typeof(AudioClip)).asset;
+            Object audio1 = bundle.LoadAssetAsync(ao.name + "_audio", typeof(AudioClip)).asset;
             AudioClip m_clip = audio as AudioClip;
             AudioClip m_clip1 = audio1 as AudioClip;
             if (m_clip != null && m_clip1 != null && m_clip.loadState == AudioDataLoadState.Loaded
@@ -188,11 +182,10 @@ public class Modelmanage : MonoBehaviour
             currentshowNum = so.num;
             m_bbundle = true;
             float t1 = Time.deltaTime;
-            string path = string.Empty;
             // Stamps the start time so GetAvaliable throttles the next request for m_perTime
             // seconds.
             SetTime();
-            path = so.localPath;
+            string path = so.localPath;
             Debug.Log(path);
             WWW www = new WWW(path);
             yield return www;
@@ -224,22 +217,18 @@ public class Modelmanage : MonoBehaviour
 
                 m_bbundle = true;
                 bundle = www.assetBundle;
-                Object obj0 = null;
                 // The model's root asset has the same name as so.name.
-                obj0 = bundle.LoadAsset(so.name);
+                Object obj0 = bundle.LoadAsset(so.name);
                 if (obj0!=null)
                 {
                     if(so.isaudio)
                     {
-                        Object audio = null;
-
-                        Object audio2 = null;
                         // Naming rule: "_audio_en" is English and "_audio" is Chinese. A missing
                         // clip is stored as null, so no clip of the previous model stays.
-                        audio = bundle.LoadAssetAsync(so.name + "_audio_en", typeof(AudioClip)).asset;
+                        Object audio = bundle.LoadAssetAsync(so.name + "_audio_en", typeof(AudioClip)).asset;
                         if (audio != null)
                             Debug.Log(audio.name+ "audio is English");
-                        audio2 = bundle.LoadAssetAsync(so.name + "_audio", typeof(AudioClip)).asset;
+                        Object audio2 = bundle.LoadAssetAsync(so.name + "_audio", typeof(AudioClip)).asset;
                         if (audio2 != null)
                             Debug.Log(audio2.name + "audio is Chinese");
                         m_audioclipOfModel[0] = audio as AudioClip;

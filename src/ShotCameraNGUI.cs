@@ -253,10 +253,7 @@ public class ShotCameraNGUI : MonoBehaviour {
 		
 		
 		int displayProgress = 0;
-		int toProgress = 0;
-		
-		
-		toProgress = 100;
+		int toProgress = 100;
 		
 		while(displayProgress<toProgress)
 		{

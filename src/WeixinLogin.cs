@@ -86,7 +86,6 @@ public class WeixinLogin : MonoBehaviour {
             Debug.LogError(www.error);
         }
         else {
-            string str = www.text;
             Debug.Log(www.text);
             Dictionary<string, object> dict = MiniJSON2.Json.Deserialize(www.text) as Dictionary<string, object>;
             if(dict == null) {
@@ -120,13 +119,10 @@ public class WeixinLogin : MonoBehaviour {
             Debug.LogError(www.error);
         }
         else {
-            string str = www.text;
             Debug.Log(www.text + " !!!!!!!!!!!!!");
             Dictionary<string, object> dict = MiniJSON2.Json.Deserialize(www.text) as Dictionary<string, object>;
             if(dict == null) {
                 Debug.Log("zhuce failed!!!");
-                isSameName = false;
-
                 isSameName = false;
                 message = string.Empty;
                 int n = ScreenShotNumber++;
@@ -378,7 +374,6 @@ public class WeixinLogin : MonoBehaviour {
             m_progress.SetActive(false);
         }
         else {
-            string str = www.text;
             Debug.Log(www.text);
             Dictionary<string, object> dict = MiniJSON2.Json.Deserialize(www.text) as Dictionary<string, object>;
             if(dict == null) {
@@ -437,7 +432,6 @@ public class WeixinLogin : MonoBehaviour {
             Debug.LogError(www.error);
         }
         else {
-            string str = www.text;
             Debug.Log(www.text);
             Dictionary<string, object> dict = MiniJSON2.Json.Deserialize(www.text) as Dictionary<string, object>;
             if(dict == null) {

@@ -24,8 +24,7 @@ public class animationAction : MonoBehaviour {
 					showPos = Input.mousePosition;
 				}
 
-				Ray ray= new Ray();
-				ray = m_arcamera.ScreenPointToRay(showPos);
+				Ray ray = m_arcamera.ScreenPointToRay(showPos);
 				RaycastHit hit;
 				if(Physics.Raycast(ray,out hit))
 				{

@@ -36,10 +36,8 @@ public class login : MonoBehaviour {
             Debug.LogError(www.error);
         }
         else {
-            string str = www.text;
             Debug.Log(www.text);
             Dictionary<string, object> dict = MiniJSON2.Json.Deserialize(www.text) as Dictionary<string, object>;
-            int index = 0;
             if(dict != null && dict.Count > 0) {
                 Debug.Log("succed");
             }

@@ -112,8 +112,7 @@ public class shotCamera : MonoBehaviour {
 			m_PhotoUICamera.SetActive(false);
 		}
 		m_obj.SetActive (true);
-		Sprite tempSprite = new Sprite();
-		tempSprite = Sprite.Create (tex, new Rect (0,0,tex.width,tex.height), new Vector2(0,0));
+		Sprite tempSprite = Sprite.Create (tex, new Rect (0,0,tex.width,tex.height), new Vector2(0,0));
 		m_sprite.sprite = tempSprite;
 	}
 
@@ -205,8 +204,7 @@ public class shotCamera : MonoBehaviour {
 				m_PhotoUICamera.SetActive(false);
 			}
 			m_obj.SetActive (true);
-			Sprite tempSprite = new Sprite();
-			tempSprite = Sprite.Create (www.texture, new Rect (0,0,www.texture.width,www.texture.height), new Vector2(0,0));
+			Sprite tempSprite = Sprite.Create (www.texture, new Rect (0,0,www.texture.width,www.texture.height), new Vector2(0,0));
 			m_sprite.sprite = tempSprite;
 		}
 	}
