@@ -96,7 +96,7 @@ public class DownloadManager : MonoBehaviour
 	public string GetArcardDownloadPathByName (string name)
 	{
 		string path = string.Empty;
-		DownloadVo dowloadvo = null;
+		VRCardDownloadVo dowloadvo = null;
 		for (int t = 0; t < arcardData.Count && dowloadvo == null; t++) {
 			if (arcardData [t].filename == name) {
 				dowloadvo = arcardData [t];
@@ -105,7 +105,7 @@ public class DownloadManager : MonoBehaviour
 		}
 
 		if (dowloadvo != null) {
-			path = (dowloadvo as VRCardDownloadVo).data.fileLocalUrl;
+			path = dowloadvo.data.fileLocalUrl;
 		}
 
 		return path;
@@ -114,7 +114,7 @@ public class DownloadManager : MonoBehaviour
 	public string GetArcardDownloadChineseNameByName (string name)
 	{
 		string Chinesename = string.Empty;
-		DownloadVo dowloadvo = null;
+		VRCardDownloadVo dowloadvo = null;
 		for (int t = 0; t < arcardData.Count && dowloadvo == null; t++) {
 			if (arcardData [t].filename == name) {
 				dowloadvo = arcardData [t];
@@ -123,7 +123,7 @@ public class DownloadManager : MonoBehaviour
 		}
 
 		if (dowloadvo != null) {
-			Chinesename = (dowloadvo as VRCardDownloadVo).name;
+			Chinesename = dowloadvo.name;
 		}
 		return Chinesename;
 	}
@@ -131,7 +131,7 @@ public class DownloadManager : MonoBehaviour
 	public string GetArcardDownloadEnglishNameByName (string name)
 	{
 		string Englishname = string.Empty;
-		DownloadVo dowloadvo = null;
+		VRCardDownloadVo dowloadvo = null;
 		for (int t = 0; t < arcardData.Count && dowloadvo == null; t++) {
 			if (arcardData [t].filename == name) {
 				Debug.Log("********************name:"+name);
@@ -141,7 +141,7 @@ public class DownloadManager : MonoBehaviour
 		}
 
 		if (dowloadvo != null) {
-			string tempstr = (dowloadvo as VRCardDownloadVo).filename;
+			string tempstr = dowloadvo.filename;
 			Englishname = tempstr.Replace("55",string.Empty);
 		}
 		return Englishname;
@@ -150,13 +150,13 @@ public class DownloadManager : MonoBehaviour
 	public string GetArcardDownloadPathByIndex (int index)
 	{
 		string path = string.Empty;
-		DownloadVo dowloadvo = null;
+		VRCardDownloadVo dowloadvo = null;
 		if (index < arcardData.Count) {
 			dowloadvo = arcardData [index];
 		}
 
 		if (dowloadvo != null) {
-			path = (dowloadvo as VRCardDownloadVo).data.fileLocalUrl;
+			path = dowloadvo.data.fileLocalUrl;
 		}
 
 		return path;
@@ -165,13 +165,13 @@ public class DownloadManager : MonoBehaviour
 	public string GetArcardDownloadDescriptionByIndex (int index)
 	{
 		string path = string.Empty;
-		DownloadVo dowloadvo = null;
+		VRCardDownloadVo dowloadvo = null;
 		if (index < arcardData.Count) {
 			dowloadvo = arcardData [index];
 		}
 
 		if (dowloadvo != null) {
-			path = (dowloadvo as VRCardDownloadVo).description;
+			path = dowloadvo.description;
 		}
 
 		return path;
@@ -180,13 +180,13 @@ public class DownloadManager : MonoBehaviour
 	public string GetArcardDownloadNameByIndex (int index)
 	{
 		string name = string.Empty;
-		DownloadVo dowloadvo = null;
+		VRCardDownloadVo dowloadvo = null;
 		if (index < arcardData.Count) {
 			dowloadvo = arcardData [index];
 		}
 		
 		if (dowloadvo != null) {
-			name = (dowloadvo as VRCardDownloadVo).filename;
+			name = dowloadvo.filename;
 		}
 		
 		return name;
@@ -195,13 +195,13 @@ public class DownloadManager : MonoBehaviour
 	public string GetArcardDownloadChineseNameByIndex (int index)
 	{
 		string name = string.Empty;
-		DownloadVo dowloadvo = null;
+		VRCardDownloadVo dowloadvo = null;
 		if (index < arcardData.Count) {
 			dowloadvo = arcardData [index];
 		}
 		
 		if (dowloadvo != null) {
-			name = (dowloadvo as VRCardDownloadVo).name;
+			name = dowloadvo.name;
 		}
 		
 		return name;
@@ -210,13 +210,13 @@ public class DownloadManager : MonoBehaviour
 	public string GetArcardDownloadEnglishNameByIndex (int index)
 	{
 		string name = string.Empty;
-		DownloadVo dowloadvo = null;
+		VRCardDownloadVo dowloadvo = null;
 		if (index < arcardData.Count) {
 			dowloadvo = arcardData [index];
 		}
 		
 		if (dowloadvo != null) {
-			string tempstr = (dowloadvo as VRCardDownloadVo).filename;
+			string tempstr = dowloadvo.filename;
 			name = tempstr.Replace("55",string.Empty);
 		}
 		

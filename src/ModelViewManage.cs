@@ -194,7 +194,7 @@ public class ModelViewManage : MonoBehaviour {
         
         so.ctime = 0.01f;
             so.isanimation = true;
-        so.type = (TrackObjectType)System.Enum.ToObject(typeof(TrackObjectType),currnum/20);
+        so.type = (TrackObjectType)(currnum/20);
         so.isaudio = true;
         int language=  settings.instance.GetSettingLanguageState();
         if (language == 0)
