@@ -164,17 +164,17 @@ public class DownloadManager : MonoBehaviour
 
 	public string GetArcardDownloadDescriptionByIndex (int index)
 	{
-		string path = string.Empty;
+		string description = string.Empty;
 		VRCardDownloadVo dowloadvo = null;
 		if (index < arcardData.Count) {
 			dowloadvo = arcardData [index];
 		}
 
 		if (dowloadvo != null) {
-			path = dowloadvo.description;
+			description = dowloadvo.description;
 		}
 
-		return path;
+		return description;
 	}
 
 	public string GetArcardDownloadNameByIndex (int index)
@@ -297,11 +297,11 @@ public class DownloadManager : MonoBehaviour
 	public long GetBytesOfLocalFile (DownloadFileVo downloadVo)
 	{
 		FileStream fs = File.OpenRead (downloadVo.localUrl);
-		long info = fs.Length;
+		long length = fs.Length;
 		fs.Close ();
 		fs.Dispose ();
 		
-		return info;
+		return length;
 	}
 
 	public static string GetUrltoHtml (string Url)

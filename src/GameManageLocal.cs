@@ -120,16 +120,16 @@ public class GameManageLocal : MonoBehaviour {
     }
     public void SetIconLightedArry(TrackObjectType type)
     {
-        int obj = (int)type + 1;
+        int icon = (int)type + 1;
         for (int i = 0; i < curIcon.Length; i++)
         {
-            if (curIcon[i] == obj)
+            if (curIcon[i] == icon)
             {
                 return;
             }
             else if (curIcon[i] <= 0)
             {
-                curIcon[i] = obj;
+                curIcon[i] = icon;
                 break;
             }
         }
@@ -167,23 +167,23 @@ public class GameManageLocal : MonoBehaviour {
 
     public void SetIconLighted( TrackObjectType type)
     {
-        int tt;
+        int icons;
         switch (type)
         {
-            case TrackObjectType.Fruit: tt = currentIcon | 0x01;
+            case TrackObjectType.Fruit: icons = currentIcon | 0x01;
                 break;
-            case TrackObjectType.Animal: tt = currentIcon | 0x10;
+            case TrackObjectType.Animal: icons = currentIcon | 0x10;
                 break;
-            case TrackObjectType.Animal2: tt = currentIcon | 0x100;
+            case TrackObjectType.Animal2: icons = currentIcon | 0x100;
                 break;
-            case TrackObjectType.Vegtables: tt = currentIcon | 0x1000;
+            case TrackObjectType.Vegtables: icons = currentIcon | 0x1000;
                 break;
-            case TrackObjectType.Vehecle: tt = currentIcon | 0x10000;
+            case TrackObjectType.Vehecle: icons = currentIcon | 0x10000;
                 break;
-            default: tt = currentIcon |0;
+            default: icons = currentIcon |0;
                 break;
         }
-        currentIcon = tt;
+        currentIcon = icons;
         PlayerPrefs.SetInt("icon", currentIcon);
     }
     void SetCurrnumNum(int num)
@@ -305,8 +305,8 @@ public class GameManageLocal : MonoBehaviour {
     }
     public void SetObjectName(int num, string name)
     {
-        string[] lpt = name.Split('-');
-        m_TrackState[num].name =lpt[0]+"55";
+        string[] parts = name.Split('-');
+        m_TrackState[num].name =parts[0]+"55";
         m_TrackState[num].loadedPath = DownloadManager.instance.GetArcardDownloadPathByName(m_TrackState[num].name);
     }
 

@@ -118,10 +118,10 @@ public class Modelmanage : MonoBehaviour
             AssetBundle bundle = www.assetBundle;
             Object audio = bundle.LoadAssetAsync(ao.name + "_audio_en", typeof(AudioClip)).asset;
             Object audio1 = bundle.LoadAssetAsync(ao.name + "_audio", typeof(AudioClip)).asset;
-            AudioClip m_clip = audio as AudioClip;
-            AudioClip m_clip1 = audio1 as AudioClip;
-            if (m_clip != null && m_clip1 != null && m_clip.loadState == AudioDataLoadState.Loaded
-                && m_clip1.loadState == AudioDataLoadState.Loaded)
+            AudioClip englishClip = audio as AudioClip;
+            AudioClip chineseClip = audio1 as AudioClip;
+            if (englishClip != null && chineseClip != null && englishClip.loadState == AudioDataLoadState.Loaded
+                && chineseClip.loadState == AudioDataLoadState.Loaded)
             {
                 Debug.Log(ao.toaudioNum+" :ReadyToPlay");
                 
@@ -138,26 +138,26 @@ public class Modelmanage : MonoBehaviour
     public void LoadAudios(int num1, int num2, int num3)
     {
         AudioObject[] ao = new AudioObject[3];
-        TrackState tsTem = GameManageLocal.instance.GetTrackObjectById(num1);
+        TrackState track = GameManageLocal.instance.GetTrackObjectById(num1);
         ao[0].num = num1;
         ao[0].ischinese = true;
         ao[0].toaudioNum = 0;
-        ao[0].name = tsTem.name;
-        ao[0].localpath = tsTem.loadedPath;
+        ao[0].name = track.name;
+        ao[0].localpath = track.loadedPath;
 
-        tsTem = GameManageLocal.instance.GetTrackObjectById(num2);
+        track = GameManageLocal.instance.GetTrackObjectById(num2);
         ao[1].num = num2;
         ao[1].ischinese = true;
         ao[1].toaudioNum = 1;
-        ao[1].name = tsTem.name;
-        ao[1].localpath = tsTem.loadedPath;
+        ao[1].name = track.name;
+        ao[1].localpath = track.loadedPath;
 
-        tsTem = GameManageLocal.instance.GetTrackObjectById(num3);
+        track = GameManageLocal.instance.GetTrackObjectById(num3);
         ao[2].num = num3;
         ao[2].ischinese = true;
         ao[2].toaudioNum = 2;
-        ao[2].name = tsTem.name;
-        ao[2].localpath = tsTem.loadedPath;
+        ao[2].name = track.name;
+        ao[2].localpath = track.loadedPath;
 
 
         for (int i = 0; i < 3; i++)
@@ -218,8 +218,8 @@ public class Modelmanage : MonoBehaviour
                 m_bbundle = true;
                 bundle = www.assetBundle;
                 // The model's root asset has the same name as so.name.
-                Object obj0 = bundle.LoadAsset(so.name);
-                if (obj0!=null)
+                Object modelAsset = bundle.LoadAsset(so.name);
+                if (modelAsset!=null)
                 {
                     if(so.isaudio)
                     {
@@ -258,11 +258,11 @@ public class Modelmanage : MonoBehaviour
                         tmptime = so.ctime - (t2 - t1);
                     }
 
-                    if (obj0.GetType() == typeof(GameObject))
+                    if (modelAsset.GetType() == typeof(GameObject))
                     {
                         // Yielding an ordinary object waits one frame, so the instance exists
                         // before components are added.
-                        yield return m_obj = (GameObject)Instantiate(obj0);
+                        yield return m_obj = (GameObject)Instantiate(modelAsset);
                         m_binited = true;
                         // ViewModel picks which interaction component is attached.
                         if(!ViewModel)
@@ -287,8 +287,8 @@ public class Modelmanage : MonoBehaviour
                             // Only the root and its direct children get the tag; deeper
                             // descendants keep theirs.
                             m_obj.tag = "animation";
-                            int tmp = m_obj.transform.childCount;
-                            for (int i = 0; i < tmp; i++)
+                            int childCount = m_obj.transform.childCount;
+                            for (int i = 0; i < childCount; i++)
                             {
                                 m_obj.transform.GetChild(i).tag = "animation";
                             }

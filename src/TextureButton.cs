@@ -15,9 +15,9 @@ public class TextureButton : MonoBehaviour {
 	
 	}
 
-	void OnHover(bool s){
+	void OnHover(bool isOver){
 
-		if(s){
+		if(isOver){
 			tex2.SetActive (true);
 			tex1.SetActive (false);
 		} else {

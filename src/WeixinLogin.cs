@@ -110,7 +110,7 @@ public class WeixinLogin : MonoBehaviour {
     /// 注册用户信息，存储在服务器中
     /// </summary>
     /// <returns></returns>
-    private IEnumerator IsSameUsername2(string username) {
+    private IEnumerator RegisterIfNameIsFree(string username) {
         WWWForm form = new WWWForm();
         form.AddField("username", username);
         WWW www = new WWW(Config.LOGINPATH + "CheckLogin.php", form);
@@ -125,7 +125,7 @@ public class WeixinLogin : MonoBehaviour {
                 Debug.Log("zhuce failed!!!");
                 isSameName = false;
                 message = string.Empty;
-                int n = ScreenShotNumber++;
+                int n = IdNumber++;
                 bool ret = IsEmail(m_text[3].text);
                 if(m_text[0].text.Length <= 0 || m_text[1].text.Length <= 0 || m_text[3].text.Length <= 0) {
                     message += "用户名，密码，邮箱,不能为空";
@@ -175,7 +175,7 @@ public class WeixinLogin : MonoBehaviour {
                 else {
                     isSameName = false;
                     message = string.Empty;
-                    int n = ScreenShotNumber++;
+                    int n = IdNumber++;
                     bool ret = IsEmail(m_text[3].text);
                     if(m_text[0].text.Length <= 0 || m_text[1].text.Length <= 0 || m_text[3].text.Length <= 0) {
                         message += "用户名，密码，邮箱,不能为空";
@@ -226,7 +226,7 @@ public class WeixinLogin : MonoBehaviour {
         if(!isSameName) {
             Debug.Log("getuserinforvalue!!!!!!");
             message = string.Empty;
-            int n = ScreenShotNumber++;
+            int n = IdNumber++;
             if(m_text[0].text.Length <= 0 || m_text[1].text.Length <= 0 || m_text[3].text.Length <= 0) {
                 message += "用户名，密码，邮箱,不能为空";
                 return false;
@@ -290,7 +290,7 @@ public class WeixinLogin : MonoBehaviour {
     /// 上传注册信息
     /// </summary>
     public void InsertUserInfor2() {
-        StartCoroutine(IsSameUsername2(m_text[0].text));
+        StartCoroutine(RegisterIfNameIsFree(m_text[0].text));
     }
     public void UpdateValueFromMySQL() {
         StartCoroutine(DownloadScores(m_name, m_score));
@@ -495,7 +495,7 @@ public class WeixinLogin : MonoBehaviour {
     /// <summary>
     /// 计算id的数量
     /// </summary>
-    public static int ScreenShotNumber {
+    public static int IdNumber {
         get {
             return PlayerPrefs.GetInt("id");
         }
