@@ -136,7 +136,6 @@ public class Demo : MonoBehaviour {
 		content ["title"] = "Misabex 圈圈书";
 		content ["description"] = "圈圈书是基于AR增强现实的百科学习app，是宝宝学习娱乐的好工具！";
 		content ["url"] = urlpath; //网络图片备用 
-		// This value is kept as it stands for Weibo.
 		content ["type"] =  "8";
 		content ["siteUrl"] = "http://203.0.113.10/index.html";
 		content ["site"] = "Misabex";

@@ -39,7 +39,7 @@ public class GameManageLocal : MonoBehaviour {
         }
         m_TrackState = new TrackState[100];
         ObjectToFind = new System.Collections.ArrayList();
-        curIcon = new int[5];
+        curIcon = new int[Config.MAX_ARCARD_TYPE_COUNT];
         for (int i = 0; i < curIcon.Length; i++)
         {
             curIcon[i] = 0;
@@ -66,9 +66,7 @@ public class GameManageLocal : MonoBehaviour {
 	// Update is called once per frame
 	void Update () 
     {
-        {
-            UpdateCamera();
-        }
+        UpdateCamera();
         currnum = 1000;
 
         //get curent tracking num {0~99}

@@ -37,10 +37,8 @@ public class ModelViewManage : MonoBehaviour {
             //destroy object
             
             //enable next object
-            {
-                Modelmanage.Instance.DestroyModel();
-                SetLoadModel(currnum);
-            }
+            Modelmanage.Instance.DestroyModel();
+            SetLoadModel(currnum);
 
             oldtrackednum = currnum;
         }

@@ -35,7 +35,7 @@ public class Modelmanage : MonoBehaviour
     public bool ViewModel = false;
 
     //当前时间
-    float m_curTime = 00;
+    float m_curTime = 0;
     /// <summary>
     /// Minimum seconds between starting one model load and accepting the next. If SetTime runs at t
     /// = 10, GetAvaliable is true only once Time.time &gt; 12.
